@@ -1,0 +1,8 @@
+using Regent.Windows;
+
+namespace Enhancement
+{
+    public class DepositPayInputForm : FormDialogRegent
+    {
+    }
+}
