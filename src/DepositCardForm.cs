@@ -133,9 +133,7 @@ namespace Enhancement
             DataSet ds = _RegentModule.DepositCardFind(filterDataSet);
             dataGridViewRegent1.DataSource = ds.Tables[0];
 
-            // "hh" is a 12-hour clock with no AM/PM marker, so afternoon times show the same as
-            // morning ones.
-            gridView1.Columns["DepositTime"].DisplayFormat.FormatString = "yyyy-MM-dd hh:mm:ss";
+            gridView1.Columns["DepositTime"].DisplayFormat.FormatString = "yyyy-MM-dd HH:mm:ss";
         }
 
 
