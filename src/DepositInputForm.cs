@@ -24,6 +24,7 @@ namespace Enhancement
         private LabelRegent labelRegent3;
         private LabelRegent labelRegent4;
         private LabelRegent labelRegent5;
+        private LinkLabel lnkKeyboard;
         private TextBoxRegent txtAmount;
         private TextBoxRegent txtBounty;
         private TextBoxRegent txtBusimanID;
@@ -123,6 +124,7 @@ namespace Enhancement
             this.txtSequenceNo = new TextBoxRegent();
             this.labelRegent4 = new LabelRegent();
             this.txtBusimanID = new TextBoxRegent();
+            this.lnkKeyboard = new LinkLabel();
             ((ISupportInitialize)this.txtAmount.Properties).BeginInit();
             ((ISupportInitialize)this.txtCardNo.Properties).BeginInit();
             ((ISupportInitialize)this.txtBounty.Properties).BeginInit();
@@ -234,6 +236,15 @@ namespace Enhancement
             this.txtBusimanID.Size = new System.Drawing.Size(0x77, 0x15);
             this.txtBusimanID.TabIndex = 4;
             this.txtBusimanID.Validated += new EventHandler(this.txtBusimanID_Validated);
+            this.lnkKeyboard.AutoSize = true;
+            this.lnkKeyboard.Location = new System.Drawing.Point(0x1ae, 0x6e);
+            this.lnkKeyboard.Name = "lnkKeyboard";
+            this.lnkKeyboard.Size = new System.Drawing.Size(0x37, 14);
+            this.lnkKeyboard.TabIndex = 7;
+            this.lnkKeyboard.TabStop = true;
+            this.lnkKeyboard.Text = "屏幕键盘";
+            this.lnkKeyboard.LinkClicked += new LinkLabelLinkClickedEventHandler(this.lnkKeyboard_LinkClicked);
+            this.lnkKeyboard.MouseMove += new MouseEventHandler(this.lnkKeyboard_MouseMove);
             base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 12f);
             this.CancelButton = this.btnCancel;
             base.ClientSize = new System.Drawing.Size(0x2bb, 140);
@@ -249,6 +260,7 @@ namespace Enhancement
             base.Controls.Add(this.labelRegent5);
             base.Controls.Add(this.btnOK);
             base.Controls.Add(this.btnCancel);
+            base.Controls.Add(this.lnkKeyboard);
             base.FormBorderStyle = FormBorderStyle.FixedDialog;
             base.LookAndFeel.UseDefaultLookAndFeel = false;
             base.MaximizeBox = false;

@@ -16,6 +16,7 @@ namespace Enhancement
         private Regent.Windows.TextBoxRegent txtBusimanID;
         private Regent.Windows.LabelRegent labelRegent2;
         private Regent.Windows.TextBoxRegent txtCardNoTo;
+        private System.Windows.Forms.LinkLabel lnkKeyboard;
         /// <summary>
         /// 清理所有正在使用的资源。
         /// </summary>
@@ -49,6 +50,7 @@ namespace Enhancement
             this.txtBusimanID = new Regent.Windows.TextBoxRegent();
             this.labelRegent2 = new Regent.Windows.LabelRegent();
             this.txtCardNoTo = new Regent.Windows.TextBoxRegent();
+            this.lnkKeyboard = new System.Windows.Forms.LinkLabel();
             ((System.ComponentModel.ISupportInitialize)(this.txtAmount.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.txtCardNoFrom.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.txtSequenceNo.Properties)).BeginInit();
@@ -194,6 +196,18 @@ namespace Enhancement
             this.txtCardNoTo.TabIndex = 1;
             this.txtCardNoTo.Validated += new System.EventHandler(this.txtCardNoTo_Validated);
             // 
+            // lnkKeyboard
+            // 
+            this.lnkKeyboard.AutoSize = true;
+            this.lnkKeyboard.Location = new System.Drawing.Point(430, 110);
+            this.lnkKeyboard.Name = "lnkKeyboard";
+            this.lnkKeyboard.Size = new System.Drawing.Size(55, 14);
+            this.lnkKeyboard.TabIndex = 7;
+            this.lnkKeyboard.TabStop = true;
+            this.lnkKeyboard.Text = "屏幕键盘";
+            this.lnkKeyboard.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkKeyboard_LinkClicked);
+            this.lnkKeyboard.MouseMove += new System.Windows.Forms.MouseEventHandler(this.lnkKeyboard_MouseMove);
+            // 
             // TransferInputForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
@@ -211,6 +225,7 @@ namespace Enhancement
             this.Controls.Add(this.labelRegent5);
             this.Controls.Add(this.btnOK);
             this.Controls.Add(this.btnCancel);
+            this.Controls.Add(this.lnkKeyboard);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.LookAndFeel.UseDefaultLookAndFeel = false;
             this.MaximizeBox = false;
