@@ -268,6 +268,27 @@ namespace Enhancement.Tests
         }
 
         [Fact]
+        public void ScreenKeyboard_TypesIntoTheFieldThePointerLeft_AndClosesWithTheDialog()
+        {
+            DepositInputForm form = new DepositInputForm(10m);
+            form.Show();
+            form.ActiveControl = Ui.Field<Control>(form, "txtCardNo");
+            LinkLabel link = Ui.Field<LinkLabel>(form, "lnkKeyboard");
+            Ui.Raise(link, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 1, 1, 0));
+            Ui.Raise(link, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(link.Links[0]));
+
+            Form keyboard = Application.OpenForms.OfType<ScreenKeyboard.ScreenKeyboard>().Single();
+            foreach (string key in new[] { "8", "0", "7", "←", "1" })
+            {
+                keyboard.Controls.OfType<Button>().Single(b => b.Text == key).PerformClick();
+            }
+            Assert.Equal("801", form.CardNo);
+
+            form.Close();
+            Assert.True(keyboard.IsDisposed);
+        }
+
+        [Fact]
         public void Pay_TakesTheCardPresented_OrGivesAnEmptyTableWithAMessage()
         {
             DataRow row = DepositPay.Pay("K1", "25.5").Rows.Cast<DataRow>().Single();

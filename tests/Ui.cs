@@ -28,6 +28,12 @@ namespace Enhancement.Tests
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
 
+        /// <summary>Raises a control's event as Windows Forms does, through its On method.</summary>
+        public static void Raise(Control control, string onEvent, EventArgs e)
+        {
+            control.GetType().GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
+        }
+
         public static void Click(Form form, string button)
         {
             Field<Button>(form, button).PerformClick();
