@@ -40,6 +40,11 @@ namespace Enhancement.Tests
             Assert.True(module.ReturnID >= 0);
         }
 
+        static DataRowCollection Stored()
+        {
+            return new WebServiceRegentModule().DepositCardFind(Utility.GetFilterDataSet()).Tables[0].Rows;
+        }
+
         DepositCardForm Open()
         {
             DepositCardForm form = new DepositCardForm(_GlobalRegent);
@@ -135,7 +140,7 @@ namespace Enhancement.Tests
                 Ui.On<DepositForm>(f => Ui.Click(f, "btnCancel")));
 
             Assert.Equal(new[] { "请输入金额", "增提失败，POS机未能正确响应。" }, messages);
-            Assert.Empty(new WebServiceRegentModule().DepositCardFind(Utility.GetFilterDataSet()).Tables[0].Rows);
+            Assert.Empty(Stored());
         }
 
         [Fact]
@@ -186,7 +191,7 @@ namespace Enhancement.Tests
                 Ui.On<DepositForm>(f => Ui.Click(f, "btnCancel")));
 
             Assert.Contains("S1", messages.Single());
-            Assert.Single(new WebServiceRegentModule().DepositCardFind(Utility.GetFilterDataSet()).Tables[0].Rows);
+            Assert.Single(Stored());
         }
 
         [Fact]
@@ -239,12 +244,12 @@ namespace Enhancement.Tests
             var messages = Ui.Run(() => Ui.Click(form, "btnRollback"), Ui.Message);
             Assert.Equal(new[] { "增提撤消成功" }, messages);
             Assert.Equal(new object[] { 100m, -100m }, Rows(form).Rows.Cast<DataRow>().Select(r => r["Amount"]));
-            Assert.Equal(2, new WebServiceRegentModule().DepositCardFind(Utility.GetFilterDataSet()).Tables[0].Rows.Count);
+            Assert.Equal(2, Stored().Count);
 
             Focus(form, 0);
             messages = Ui.Run(() => Ui.Click(form, "btnRollback"), Ui.Message);
             Assert.Contains("S1", messages.Single());
-            Assert.Equal(2, new WebServiceRegentModule().DepositCardFind(Utility.GetFilterDataSet()).Tables[0].Rows.Count);
+            Assert.Equal(2, Stored().Count);
         }
 
         [Fact]
