@@ -141,13 +141,15 @@ namespace Enhancement
 
         /// <summary>
         /// Reverses the focused top-up: the card terminal first, then a negative entry saved to the
-        /// server. The terminal runs before the server save, so a server failure after this point
-        /// leaves the terminal reversal done with no matching entry.
+        /// server. Unless the server stores the entry, the card is topped up again on the terminal,
+        /// so that the card and the records agree.
         /// </summary>
         private void btnRollback_Click(object sender, EventArgs e)
         {
             DevExpress.Utils.WaitDialogForm dlg = null;
             PosIO.IPosMachine pos = null;
+            // True from the terminal reversal until the server has stored its entry.
+            bool r = false;
             try
             {
                 // 检查数据
@@ -193,7 +195,7 @@ namespace Enhancement
                 // the reversal at that transaction.
                 pos.SequenceNo = oldSequenceNo;
                 pos.BusiManID = busiManID;
-                bool r = pos.DepositRollback();
+                r = pos.DepositRollback();
 
                 if (!r)
                 {
@@ -219,14 +221,14 @@ namespace Enhancement
                 // 3. 3. 服务器同步
                 _RegentModule.DepositCardSave(dt.DataSet, true);
 
-                // A negative ReturnID means the server refused the entry. The terminal reversal
-                // has already gone through at this point.
+                // A negative ReturnID means the server refused the entry.
                 if (_RegentModule.ReturnID < 0)
                 {
                     XtraMessageBox.Show(_RegentModule.ReturnMessage, "提示",
                         MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
                 }
+                r = false;
 
 
                 // 4. 提示用户撤消成功
@@ -246,6 +248,10 @@ namespace Enhancement
 
                 if (pos != null)
                 {
+                    if (r)
+                    {
+                        pos.Deposit();
+                    }
                     pos.Close();
                 }
             }

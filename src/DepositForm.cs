@@ -44,7 +44,8 @@ namespace Enhancement
             {
                 PosTransaction(this, this.Amount, "正在增提，请等待……", "增提失败，POS机未能正确响应。",
                     pos => pos.Deposit(),
-                    pos => Save(this, this._GlobalRegent, this._DataSet, "增提", pos.CardNo, "", this.Amount, this.Bounty, pos.SequenceNo, pos.BusiManID));
+                    pos => Save(this, this._GlobalRegent, this._DataSet, "增提", pos.CardNo, "", this.Amount, this.Bounty, pos.SequenceNo, pos.BusiManID),
+                    pos => pos.DepositRollback());
             }
         }
 
@@ -79,12 +80,15 @@ namespace Enhancement
 
         /// <summary>
         /// Works the terminal as 撤消 does; when the transaction goes through, record reads what the
-        /// terminal reported before the port is closed.
+        /// terminal reported before the port is closed. Unless record leaves the form OK, undo, where
+        /// given, reverses the transaction on the terminal, so that the card and the records agree.
         /// </summary>
-        internal static void PosTransaction(Form form, decimal amount, string caption, string failMessage, Func<IPosMachine, bool> transaction, Action<IPosMachine> record)
+        internal static void PosTransaction(Form form, decimal amount, string caption, string failMessage, Func<IPosMachine, bool> transaction, Action<IPosMachine> record, Func<IPosMachine, bool> undo)
         {
             DevExpress.Utils.WaitDialogForm dlg = null;
             IPosMachine pos = null;
+            // True from the terminal transaction until its entry is stored.
+            bool unrecorded = false;
             try
             {
                 dlg = new DevExpress.Utils.WaitDialogForm();
@@ -95,12 +99,14 @@ namespace Enhancement
                 pos.CommPort = DepositPay.GetPort();
                 pos.Init();
                 pos.Amount = GenericObject.ConvertToString(amount);
-                if (!transaction(pos))
+                unrecorded = transaction(pos);
+                if (!unrecorded)
                 {
                     Utility.ShowMessage(failMessage, "");
                     return;
                 }
                 record(pos);
+                unrecorded = form.DialogResult != DialogResult.OK;
             }
             catch (Exception ecp)
             {
@@ -115,6 +121,10 @@ namespace Enhancement
 
                 if (pos != null)
                 {
+                    if (unrecorded && undo != null)
+                    {
+                        undo(pos);
+                    }
                     pos.Close();
                 }
             }

@@ -41,7 +41,8 @@ namespace Enhancement
             {
                 DepositForm.PosTransaction(this, this.Amount, "正在转提，请等待……", "转提失败，POS机未能正确响应。",
                     pos => pos.Transfer(),
-                    pos => DepositForm.Save(this, this._GlobalRegent, this._DataSet, "转提", pos.CardNo, pos.CardNoTo, this.Amount, 0, pos.SequenceNo, pos.BusiManID));
+                    pos => DepositForm.Save(this, this._GlobalRegent, this._DataSet, "转提", pos.CardNo, pos.CardNoTo, this.Amount, 0, pos.SequenceNo, pos.BusiManID),
+                    null);
             }
         }
 
