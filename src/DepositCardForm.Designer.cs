@@ -155,7 +155,7 @@ namespace Enhancement
             this.Name = "DepositCardForm";
             this.Text = "提货卡增提";
             this.Load += new System.EventHandler(this.DepositCardForm_Load);
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.PosCheckWork_FormClosed);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.DepositCardForm_FormClosed);
             ((System.ComponentModel.ISupportInitialize)(this.panelRegent1)).EndInit();
             this.panelRegent1.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewRegent1)).EndInit();

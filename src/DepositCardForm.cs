@@ -119,7 +119,7 @@ namespace Enhancement
             }
         }
 
-        private void PosCheckWork_FormClosed(object sender, FormClosedEventArgs e)
+        private void DepositCardForm_FormClosed(object sender, FormClosedEventArgs e)
         {
         }
 

@@ -90,7 +90,7 @@ namespace Enhancement
             this._PrevControl = base.ActiveControl;
         }
 
-        private void PosCheckWork_FormClosed(object sender, FormClosedEventArgs e)
+        private void DepositInputForm_FormClosed(object sender, FormClosedEventArgs e)
         {
             // The keyboard is shown modeless and owned here, so it is closed explicitly to avoid
             // leaving it open after the dialog closes.
@@ -267,7 +267,7 @@ namespace Enhancement
             base.MinimizeBox = false;
             base.Name = "DepositInputForm";
             this.Text = "增提补录";
-            base.FormClosed += new FormClosedEventHandler(this.PosCheckWork_FormClosed);
+            base.FormClosed += new FormClosedEventHandler(this.DepositInputForm_FormClosed);
             ((ISupportInitialize)this.txtAmount.Properties).EndInit();
             ((ISupportInitialize)this.txtCardNo.Properties).EndInit();
             ((ISupportInitialize)this.txtBounty.Properties).EndInit();

@@ -232,7 +232,7 @@ namespace Enhancement
             this.MinimizeBox = false;
             this.Name = "TransferInputForm";
             this.Text = "转提补录";
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.PosCheckWork_FormClosed);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.TransferInputForm_FormClosed);
             ((System.ComponentModel.ISupportInitialize)(this.txtAmount.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.txtCardNoFrom.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.txtSequenceNo.Properties)).EndInit();
@@ -351,7 +351,7 @@ namespace Enhancement
             _PrevControl = ActiveControl;
         }
 
-        private void PosCheckWork_FormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e)
+        private void TransferInputForm_FormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e)
         {
             // The keyboard is a separate top-most window, so it is closed here to keep it from
             // outliving the dialog.
