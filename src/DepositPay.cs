@@ -104,9 +104,7 @@ namespace Enhancement
 
             machine.Amount = amount;
 
-            bool returnValue = machine.Pay();
-
-            return returnValue;
+            return machine.Pay();
         }
 
         /// <summary>
@@ -158,9 +156,7 @@ namespace Enhancement
             machine.SequenceNo = sequenceNo;
             machine.BusiManID = busiManID;
 
-            bool returnValue = machine.PayReturn();
-
-            return returnValue;
+            return machine.PayReturn();
         }
 
 
