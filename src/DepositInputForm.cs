@@ -9,7 +9,7 @@ namespace Enhancement
     using System.Windows.Forms;
 
     /// <summary>
-    /// Dialog for manually recording a supplementary withdrawal; the caller reads CardNo,
+    /// Dialog for recording a top-up by hand (增提补录); the caller reads CardNo,
     /// SequenceNo, BusimanID, Amount and Bounty only after ShowDialog returns OK.
     /// </summary>
     public class DepositInputForm : FormDialogRegent
